@@ -4,17 +4,9 @@ using UnityEngine;
 using SLMA.UPool;
 using DM;
 using Landfall.TABS;
-using UnityEngine.UI;
-using RootMotion.FinalIK;
 using RunicSpellsScripts;
-using UnityEngine.Rendering.PostProcessing;
-using UnityEngine.Rendering.Universal;
 using HarmonyLib;
-using RaycastHamMod;
-using static Landfall.TABS.DamageTypee;
 using static UnityEngine.ParticleSystem;
-using Landfall.TABS.AI.Movement;
-using BepInEx.Logging;
 using BepInEx;
 using static RunicSpellsUtilities.UTISeal;
 

@@ -1,4 +1,3 @@
-using BepInEx.Logging;
 using Landfall.TABS;
 using UnityEngine;
 using Debug = UnityEngine.Debug;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BepInEx.Logging;
 using Landfall.TABS;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using BepInEx.Logging;
 using Landfall.TABS;
 using UnityEngine;
 using UnityEngine.Events;
@@ -76,12 +75,20 @@ namespace RunicSpellsScripts
             var root = transform.root;
             unit = root.GetComponentInChildren<Unit>();
 
-            var delays = GetComponentsInChildren<DelayEvent>(true);
+            ListenToDelayEvents(this, new UnityAction(Go));
+        }
+
+        /// <summary>
+        /// Adds the action to every DelayEvent under the behaviour, inactive ones included.
+        /// </summary>
+        public static void ListenToDelayEvents(MonoBehaviour behaviour, UnityAction action)
+        {
+            var delays = behaviour.GetComponentsInChildren<DelayEvent>(true);
             foreach (var de in delays)
             {
                 if (de.delayedEvent == null) continue;
 
-                de.delayedEvent.AddListener(new UnityAction(Go));
+                de.delayedEvent.AddListener(action);
             }
         }
 

@@ -196,9 +196,9 @@ namespace RunicSpellsUtilities
                     // All units built here share the -2 first part, so persistent IDs only have to
                     // be unique among these units.
                     id.GUID = new DatabaseID(-2, persistentUnitId);
-                    u1.SetField("m_entity", id);
+                    u1.ForceSetField("m_entity", id);
 
-                    var unitBlueprints = (Dictionary<DatabaseID, UnitBlueprint>)DM.ContentDatabase.Instance().LandfallContentDatabase.GetField("m_unitBlueprints");
+                    var unitBlueprints = (Dictionary<DatabaseID, UnitBlueprint>)DM.ContentDatabase.Instance().LandfallContentDatabase.ForceGetField("m_unitBlueprints");
 
                     // A collision returns null before the dictionary or the faction is touched, so
                     // nothing is half-registered.
@@ -211,7 +211,7 @@ namespace RunicSpellsUtilities
                     unitBlueprints.Add(id.GUID, u1);
                     // Writes the same dictionary instance back; the Add above has already changed
                     // it.
-                    DM.ContentDatabase.Instance().LandfallContentDatabase.SetField("m_unitBlueprints", unitBlueprints);
+                    DM.ContentDatabase.Instance().LandfallContentDatabase.ForceSetField("m_unitBlueprints", unitBlueprints);
 
                     u1.Entity.Name = name;
                     u1.name = name;
@@ -244,7 +244,7 @@ namespace RunicSpellsUtilities
                     int persistentUnitId = GetPersistentUnitID(name);
 
                     id.GUID = new DatabaseID(-2, persistentUnitId);
-                    u1.SetField("m_entity", id);
+                    u1.ForceSetField("m_entity", id);
 
                     u1.name = name;
                     u1.m_props = null;
@@ -255,7 +255,7 @@ namespace RunicSpellsUtilities
                     // check, so on a collision that registration stays in place.
                     DM.ContentDatabase.Instance().AddUserUnitBlueprint(u1);
 
-                    var unitBlueprints = (Dictionary<DatabaseID, UnitBlueprint>)DM.ContentDatabase.Instance().LandfallContentDatabase.GetField("m_unitBlueprints");
+                    var unitBlueprints = (Dictionary<DatabaseID, UnitBlueprint>)DM.ContentDatabase.Instance().LandfallContentDatabase.ForceGetField("m_unitBlueprints");
 
                     if (unitBlueprints.ContainsKey(id.GUID))
                     {
@@ -264,7 +264,7 @@ namespace RunicSpellsUtilities
                     }
 
                     unitBlueprints.Add(id.GUID, u1);
-                    DM.ContentDatabase.Instance().LandfallContentDatabase.SetField("m_unitBlueprints", unitBlueprints);
+                    DM.ContentDatabase.Instance().LandfallContentDatabase.ForceSetField("m_unitBlueprints", unitBlueprints);
 
                     u1.Entity.Name = name;
                     u1.name = name;
