@@ -117,6 +117,18 @@ public static class Game
         return unit;
     }
 
+    /// <summary>As the game spawns for a unit: the copy carries a TeamHolder naming the unit and,
+    /// where it holds a SpellTarget, is aimed at the other unit's main rig.</summary>
+    public static GameObject Spawn(GameObject prefab, Unit unit, Unit other, Vector3 position)
+    {
+        var to = other.data.mainRig.position;
+        var copy = UnityEngine.Object.Instantiate(prefab, position, Quaternion.LookRotation(to - position));
+        TeamHolder.AddTeamHolder(copy, unit, null);
+        var target = copy.GetComponent<SpellTarget>();
+        if (target) target.DoEffect(position, to, other.data.mainRig);
+        return copy;
+    }
+
     public static string Kind(GameObject obj)
         => obj.GetComponent<WeaponItem>() ? "weapon" : obj.GetComponent<Projectile>() ? "projectile" : obj.GetComponent<SpecialAbility>() ? "ability"
          : obj.GetComponent<Explosion>() ? "explosion" : obj.GetComponent<UnitEffectBase>() ? "effect" : "object";
