@@ -536,16 +536,13 @@ namespace RunicSpellsUtilities
             }
 
             /// <summary>
-            /// Undoes FormatUnitName. A name holding a literal backslash followed by n does not
-            /// round-trip, because \\n is read as \ plus a newline.
+            /// Undoes FormatUnitName in one pass from the left, so an escaped backslash followed by
+            /// n reads back as a backslash and n, not as a newline.
             /// </summary>
             private static string UnescapeUnitName(string value)
             {
-                return value
-                    .Replace("\\n", "\n")
-                    .Replace("\\r", "\r")
-                    .Replace("\\t", "\t")
-                    .Replace("\\\\", "\\");
+                return System.Text.RegularExpressions.Regex.Replace(value, @"\\(.)", m =>
+                    m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value == "r" ? "\r" : m.Groups[1].Value == "t" ? "\t" : m.Groups[1].Value);
             }
 
             public static bool TryGetPersistentUnitID(string unitName, out int id)
