@@ -15,10 +15,31 @@ using Xunit;
 
 public static class Stage
 {
+    /// <summary>What the engine logged since the last fresh start.</summary>
+    public static readonly System.Collections.Generic.List<(string text, LogType type)> Logs = new System.Collections.Generic.List<(string, LogType)>();
+
+    static Stage() => Application.logMessageReceived += (text, stack, type) => Logs.Add((text, type));
+
+    /// <summary>Each hit or heal the unit takes: the damage, who dealt it and when.</summary>
+    public static System.Collections.Generic.List<(float damage, Unit by, float time)> Hits(Unit unit)
+    {
+        var hits = new System.Collections.Generic.List<(float, Unit, float)>();
+        unit.data.healthHandler.Damaged += (damage, by) => hits.Add((damage, by, Time.time));
+        return hits;
+    }
+
+    /// <summary>A fresh host, the plug-in loaded, and a fight staged by the example with these names.</summary>
+    public static Fight Fight(params string[] names)
+    {
+        Loaded();
+        return new Fight(names);
+    }
+
     /// <summary>Forgets every object, service, pooled name, patch and saved unit ID of earlier tests.</summary>
     public static void Fresh()
     {
         Host.Reset();
+        Logs.Clear();
         ServiceLocator.ClearServices();
         MyPool.Clear();
         SLMATool.SLMADic.Clear();

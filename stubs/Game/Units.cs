@@ -41,7 +41,7 @@ namespace Landfall.TABS
         [SerializeField] DataHandler data;
         public bool isInvulnerable;
 
-        /// <summary>Reports each change of health (the amount lost, negative for a heal) with its damager.</summary>
+        /// <summary>Reports each hit or heal that changed health (the damage given, negative for a heal) with its damager.</summary>
         public event Action<float, Unit> Damaged;
         public event Action<Unit> Died;
 
@@ -58,7 +58,7 @@ namespace Landfall.TABS
             float before = data.health;
             if (damage > 0f && data.immunityForSeconds <= 0f) data.health = Math.Max(0f, data.health - damage);
             else if (damage < 0f) data.health = Math.Min(data.maxHealth, data.health - damage);
-            if (data.health != before) Damaged?.Invoke(before - data.health, damager);
+            if (data.health != before) Damaged?.Invoke(damage, damager);
             if (data.health <= 0f) Die(damager);
         }
 
@@ -96,7 +96,11 @@ namespace Landfall.TABS
         public Weapon leftWeapon, rightWeapon;
         /// <summary>The time until which the unit does not attack.</summary>
         public float attacksStoppedUntil;
-        public void StopAttacksFor(float seconds) => attacksStoppedUntil = Math.Max(attacksStoppedUntil, Time.time + seconds);
+        public void StopAttacksFor(float seconds)
+        {
+            attacksStoppedUntil = Math.Max(attacksStoppedUntil, Time.time + seconds);
+            Debug.Log($"{transform.root.name} stops attacking for {seconds} s");
+        }
     }
 
     public class UnitColorHandler : MonoBehaviour { }
