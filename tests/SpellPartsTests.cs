@@ -1,63 +1,162 @@
 using System.Linq;
 using Landfall.TABS;
+using RunicSpellsScripts;
 using SLMA.UPool;
 using UnityEngine;
 using Xunit;
 
 public class SpellPartsTests
 {
-    static (Unit caster, Unit enemy) Pair()
+    static GameObject[] Clones(string name) => Resources.FindObjectsOfTypeAll<GameObject>().Where(g => g.name == name + "(Clone)").ToArray();
+
+    [Fact]
+    public void BarrierRecoveryHealsFortyPercentOnceTheCasterIsHurt()
     {
-        Stage.Loaded();
-        var caster = Game.SpawnUnit("Caster", 0, Vector3.zero);
-        var enemy = Game.SpawnUnit("Enemy", 1, new Vector3(0f, 0f, 10f));
-        caster.data.targetData = enemy.data;
-        enemy.data.targetData = caster.data;
-        return (caster, enemy);
+        var fight = Stage.Fight("enemy:Move_FocusedBarrierLaserSpawn", "Move_BarrierRecovery");
+        var hits = Stage.Hits(fight.Caster);
+        fight.Run(4.1f);
+        Assert.Equal(new[] { -800f }, hits.Where(h => h.damage < 0).Select(h => h.damage));
     }
 
-    static GameObject[] Named(string name) => Resources.FindObjectsOfTypeAll<GameObject>().Where(g => g.name == name).ToArray();
-
-    static void Punch(Unit caster)
+    [Fact]
+    public void DelayedHealsLandWhenTheDelayEventFiresAndStopAtMaxHealth()
     {
-        var move = Object.Instantiate(MyPool.GetObject("Move_DisasterPunch"), caster.transform);
+        var fight = Stage.Fight("Move_Bloodfaith", "Move_FractureRecovery");
+        fight.Caster.data.health = 500f;
+        var hits = Stage.Hits(fight.Caster);
+        float start = Time.time;
+        fight.Run(0.6f);
+        Assert.Equal(new[] { -1000f, -700f }, hits.Select(h => h.damage));
+        Assert.InRange(hits[0].time - start, 0.5f, 0.53f);
+        Assert.Equal(2000f, fight.Caster.data.health);
+    }
+
+    [Fact]
+    public void LightDodgesMoveEveryRigByOneHorizontalOffsetWithinTheirRange()
+    {
+        foreach (var (move, range) in new[] { ("Move_LightProjectileDodge", 6f), ("Move_LightMeleeDodge", 10f) })
+        {
+            var fight = Stage.Fight(move);
+            var rigs = fight.Caster.data.allRigs.AllRigs;
+            foreach (var rb in rigs) rb.velocity = Vector3.one;
+            var before = rigs.Select(r => r.position).ToArray();
+            fight.Run(1f / 60f);
+            var delta = rigs[0].position - before[0];
+            Assert.InRange(delta.magnitude, 0f, range);
+            Assert.Equal(0f, delta.y);
+            Assert.All(rigs.Select((r, i) => r.position - before[i]), d => Assert.Equal(delta, d));
+            Assert.All(rigs, r => Assert.Equal(Vector3.zero, r.velocity));
+            Assert.Equal(new[] { before[0], before[0] + delta }, Clones("LightTeleportIndicationObject").Select(g => g.transform.position));
+        }
+    }
+
+    [Fact]
+    public void LightCrossFallsFromTenMetresAboveTheEnemyOnTheCastersTeam()
+    {
+        var fight = Stage.Fight("Move_LightCross");
+        fight.Run(1f / 60f);
+        var cross = Assert.Single(Clones("P_LightCross"));
+        Assert.Equal(fight.Enemy.data.mainRig.position + new Vector3(0f, 10f, 0f), cross.transform.position);
+        Assert.Same(fight.Caster.gameObject, cross.GetComponent<TeamHolder>().spawner);
+    }
+
+    [Fact]
+    public void SpawnOnHeadNeedsALivingSpawnerWithATarget()
+    {
+        var fight = Stage.Fight("Move_LightCross");
+        var fire = fight.Caster.GetComponentInChildren<ConditionalEvent>().events[0].turnOnEvent;
+        fight.Caster.data.targetData = null;
+        fire.Invoke();
+        fight.Caster.data.targetData = fight.Enemy.data;
+        fight.Caster.data.healthHandler.Die();
+        fire.Invoke();
+        Assert.Empty(Clones("P_LightCross"));
+    }
+
+    [Fact]
+    public void AdaptiveLaunchFiresTheProjectileOfTheCastersRangedWeapon()
+    {
+        var fight = Stage.Fight("RandomPosAttack", "Move_AdaptiveProjLaunch");
+        fight.Run(1f / 60f);
+        Assert.Equal(2, Clones("P_InstaBeamblastLaserSingular").Length);
+    }
+
+    [Fact]
+    public void AdaptiveSpawnersFollowTheWeaponsTheUnitGains()
+    {
+        var fight = Stage.Fight("Move_AdaptiveProjLaunch");
+        var spawners = fight.Caster.GetComponentsInChildren<SpawnObject>();
         Host.Step();
-        move.GetComponent<DelayEvent>().Go();
-        Host.Run(0.6f);
+        Assert.All(spawners, s => Assert.Null(s.objectToSpawn));
+        Object.Instantiate(MyPool.GetObject("RandomPosAttack"), fight.Caster.transform);
+        Host.Step();
+        Assert.All(spawners, s => Assert.Same(MyPool.GetObject("P_InstaBeamblastLaserSingular"), s.objectToSpawn));
+    }
+
+    [Fact]
+    public void BarrageShowsFortyInertPreviewsThenFiresFortyAimedProjectiles()
+    {
+        var fight = Stage.Fight("RandomPosAttack", "Move_AdaptiveProjSummon");
+        fight.Run(0.7f);
+        var previews = Clones("P_InstaBeamblastLaserSingular").Where(g => !g.GetComponent<SpellTarget>()).ToArray();
+        Assert.Equal(40, previews.Length);
+        Assert.All(previews, p =>
+        {
+            Assert.Empty(p.GetComponentsInChildren<Rigidbody>());
+            Assert.All(p.GetComponentsInChildren<Collider>(true), c => Assert.False(c.enabled));
+            Assert.Equal(new[] { typeof(CodeAnimation), typeof(TeamHolder) }, p.GetComponentsInChildren<MonoBehaviour>().Select(m => m.GetType()));
+            Assert.Equal((2f, true), (p.GetComponent<CodeAnimation>().animationSpeed, p.GetComponent<CodeAnimation>().playing));
+            Assert.InRange(Vector3.Distance(p.transform.position, fight.Caster.transform.position), 0f, 5f);
+        });
+        fight.Run(0.3f);
+        Assert.All(previews, p => Assert.False(p));
+        var real = Clones("P_InstaBeamblastLaserSingular").Select(g => g.GetComponent<SpellTarget>()).Where(t => t.rig).ToArray();
+        Assert.Equal(41, real.Length);
+        Assert.All(real, t => Assert.Same(fight.Enemy.data.mainRig, t.rig));
+    }
+
+    [Fact]
+    public void ASecondFiringDuringABarrageIsIgnored()
+    {
+        var fight = Stage.Fight("RandomPosAttack", "Move_AdaptiveProjSummon");
+        fight.Run(0.1f);
+        fight.Caster.GetComponentInChildren<SynchronizedProjectileBarrageBehaviour>().Go();
+        fight.Run(1f);
+        Assert.Equal(41, Clones("P_InstaBeamblastLaserSingular").Length);
     }
 
     [Fact]
     public void DisasterPunchHurtsAndKnocksTheTargetAndMarksIt()
     {
-        var (caster, enemy) = Pair();
-        Punch(caster);
-        Assert.True(enemy.data.health < enemy.data.maxHealth);
-        Assert.All(enemy.data.allRigs.AllRigs, rb => Assert.True(rb.velocity.z > 1f));
-        var mark = Assert.Single(Named("DisasterPunchIndicationObject(Clone)"));
-        Assert.Equal(new Vector3(0f, 1f, 10f), mark.transform.position);
+        var fight = Stage.Fight("Move_DisasterPunch");
+        var hits = Stage.Hits(fight.Enemy);
+        fight.Run(0.6f);
+        Assert.Equal((1000f, fight.Caster), (Assert.Single(hits).damage, hits[0].by));
+        Assert.All(fight.Enemy.data.allRigs.AllRigs, rb => Assert.True(rb.velocity.z > 1f));
+        Assert.Equal(new Vector3(0f, 1f, 10f), Assert.Single(Clones("DisasterPunchIndicationObject")).transform.position);
     }
 
     [Fact]
     public void DisasterPunchDoesNothingWithADeadOrMissingTarget()
     {
-        var (caster, enemy) = Pair();
-        enemy.data.healthHandler.Die();
-        Punch(caster);
-        caster.data.targetData = null;
-        Punch(caster);
-        Assert.Equal(enemy.data.maxHealth, enemy.data.health);
-        Assert.All(enemy.data.allRigs.AllRigs, rb => Assert.Equal(Vector3.zero, rb.velocity));
-        Assert.Empty(Named("DisasterPunchIndicationObject(Clone)"));
+        var fight = Stage.Fight("Move_DisasterPunch");
+        fight.Enemy.data.healthHandler.Die();
+        fight.Run(0.6f);
+        fight.Caster.data.targetData = null;
+        fight.Run(2f);
+        Assert.Equal(fight.Enemy.data.maxHealth, fight.Enemy.data.health);
+        Assert.All(fight.Enemy.data.allRigs.AllRigs, rb => Assert.Equal(Vector3.zero, rb.velocity));
+        Assert.Empty(Clones("DisasterPunchIndicationObject"));
     }
 
     [Fact]
     public void BloodSpikeSummonsItsObjectAboveItselfOnTheSpawnersTeam()
     {
-        var (caster, enemy) = Pair();
-        var spike = Game.Spawn(MyPool.GetObject("P_BloodSpike"), caster, enemy, new Vector3(0f, 0f, 5f));
-        Host.Step();
-        var summoned = Assert.Single(Named("BloodSpikeObject(Clone)"));
-        Assert.True(summoned.transform.position.y > spike.transform.position.y);
-        Assert.Same(caster.gameObject, summoned.GetComponent<TeamHolder>().spawner);
+        var fight = Stage.Fight("Move_BloodSpikes");
+        fight.Run(1f / 60f);
+        var spike = Assert.Single(Clones("P_BloodSpike"));
+        var summoned = Assert.Single(Clones("BloodSpikeObject"));
+        Assert.Equal(spike.transform.position + Vector3.up, summoned.transform.position);
+        Assert.Same(fight.Caster.gameObject, summoned.GetComponent<TeamHolder>().spawner);
     }
 }
