@@ -45,7 +45,6 @@ namespace Landfall.TABS
         public int modID, id;
         public DatabaseID(int id) : this(-1, id) { }
         public DatabaseID(int modID, int id) { this.modID = modID; this.id = id; }
-        public override string ToString() => modID + ":" + id;
     }
 
     [Serializable]

@@ -136,8 +136,6 @@ namespace UnityEngine
         }
 
         public static void Destroy(Object obj) => Host.Destroy(obj);
-        public static void Destroy(Object obj, float t) => Host.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type)

@@ -61,7 +61,7 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider { public float radius = 0.5f; }
+    public class SphereCollider : Collider { }
     public class CapsuleCollider : Collider { }
     public class MeshCollider : Collider { }
     public class Joint : Component { public Rigidbody connectedBody; }
