@@ -98,9 +98,6 @@ namespace UnityEngine
             return go;
         }
 
-        internal static GameObject CloneTree(GameObject original, Transform parent, Action<Transform> place)
-            => CloneTree(original, parent, place, out _);
-
         internal static GameObject CloneTree(GameObject original, Transform parent, Action<Transform> place, out Dictionary<Object, Object> map)
         {
             map = new Dictionary<Object, Object>();

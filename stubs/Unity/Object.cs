@@ -58,14 +58,11 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => Instantiate(original, position, rotation, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            var copy = (T)Clone(original, parent, transform =>
+            => (T)Clone(original, parent, transform =>
             {
                 transform.position = position;
                 transform.rotation = rotation;
             });
-            return copy;
-        }
 
         static Object Clone(Object original, Transform parent, Action<Transform> place = null)
         {
@@ -79,7 +76,7 @@ namespace UnityEngine
                 copy.name = so.name + "(Clone)";
                 return copy;
             }
-            if (original is GameObject go) return GameObject.CloneTree(go, parent, place);
+            if (original is GameObject go) return GameObject.CloneTree(go, parent, place, out _);
             if (original is Component c)
             {
                 var copy = GameObject.CloneTree(c.gameObject, parent, place, out var map);
