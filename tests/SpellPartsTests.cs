@@ -97,6 +97,7 @@ public class SpellPartsTests
     public void BarrageShowsFortyInertPreviewsThenFiresFortyAimedProjectiles()
     {
         var fight = Stage.Fight("RandomPosAttack", "Move_AdaptiveProjSummon");
+        fight.Enemy.data.health = 1e6f; // outlives the beam, so only the barrage decides
         fight.Run(0.7f);
         var previews = Clones("P_InstaBeamblastLaserSingular").Where(g => !g.GetComponent<SpellTarget>()).ToArray();
         Assert.Equal(40, previews.Length);
@@ -116,9 +117,21 @@ public class SpellPartsTests
     }
 
     [Fact]
+    public void ABarrageAtATargetThatDiesDuringTheChargeIsDropped()
+    {
+        var fight = Stage.Fight("RandomPosAttack", "Move_AdaptiveProjSummon");
+        fight.Enemy.data.health = 1e6f; // outlives the beam, to die once the previews are out
+        fight.Run(0.7f);
+        fight.Enemy.data.healthHandler.Die(null);
+        fight.Run(0.3f);
+        Assert.Single(Clones("P_InstaBeamblastLaserSingular"), g => g.GetComponent<SpellTarget>().rig);
+    }
+
+    [Fact]
     public void ASecondFiringDuringABarrageIsIgnored()
     {
         var fight = Stage.Fight("RandomPosAttack", "Move_AdaptiveProjSummon");
+        fight.Enemy.data.health = 1e6f; // outlives the beam, so only the barrage decides
         fight.Run(0.1f);
         fight.Caster.GetComponentInChildren<SynchronizedProjectileBarrageBehaviour>().Go();
         fight.Run(1f);

@@ -88,6 +88,13 @@ public class UtilityTests
         // The file is read once a run.
         File.AppendAllLines(IdFile, new[] { "Late\t50" });
         Assert.False(Uti.HasPersistentUnitID("Late"));
+
+        // A registry that cannot be read is read again later, and not overwritten meanwhile.
+        Restart();
+        using (new FileStream(IdFile, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+            Uti.GetPersistentUnitID("Locked out");
+        Assert.Equal(moved, Uti.GetPersistentUnitID("Mover"));
+        Assert.Contains("Mover\t" + moved, File.ReadAllLines(IdFile));
     }
 
     [Fact]

@@ -95,7 +95,6 @@ namespace RunicSpellsScripts
                             rigHolder.AllDrags[i].y += scale * dragPerAmount;
                         }
 
-                        PlaySound();
                         StandardDeath();
                         deathFlag = true;
                     }

@@ -232,6 +232,8 @@ namespace RunicSpellsScripts
         public string hitSoundName = "Effects/Poof";
         public float hitSoundVolume = 1f;
         public float hitSoundPitch = 1f;
+        // The hit sound plays once for each caught unit, not for each collider and step.
+        private readonly System.Collections.Generic.HashSet<Unit> soundedUnits = new();
 
         private void Start()
         {
@@ -271,7 +273,7 @@ namespace RunicSpellsScripts
 
             if (wpTrigger) wpTrigger.StopAttacksFor(0.5f);
 
-            if (!string.IsNullOrEmpty(hitSoundName))
+            if (!string.IsNullOrEmpty(hitSoundName) && soundedUnits.Add(otherUnit))
             {
                 var player = ServiceLocator.GetService<SoundPlayer>();
                 if (player != null)

@@ -172,7 +172,7 @@ namespace RunicSpellsScripts
             yield return new WaitForSeconds(launchDelay);
             // The target may have died or been removed during the charge. The previews are then
             // dropped and nothing fires.
-            if(!dataHandler || !dataHandler.mainRig)
+            if(!dataHandler || dataHandler.Dead || !dataHandler.mainRig)
             {
                 DestroyPreviews();
                 isRunning = false;

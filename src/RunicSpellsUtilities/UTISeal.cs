@@ -251,10 +251,6 @@ namespace RunicSpellsUtilities
                     u1.RightWeapon = null;
                     u1.MovementComponents = new List<Landfall.TABS.AI.Components.Modifiers.IMovementComponent> { new Landfall.TABS.AI.Components.Modifiers.KeepRangedDistance() };
 
-                    // This branch also registers through AddUserUnitBlueprint before the collision
-                    // check, so on a collision that registration stays in place.
-                    DM.ContentDatabase.Instance().AddUserUnitBlueprint(u1);
-
                     var unitBlueprints = (Dictionary<DatabaseID, UnitBlueprint>)DM.ContentDatabase.Instance().LandfallContentDatabase.ForceGetField("m_unitBlueprints");
 
                     if (unitBlueprints.ContainsKey(id.GUID))
@@ -263,6 +259,9 @@ namespace RunicSpellsUtilities
                         return null;
                     }
 
+                    // This branch also registers through AddUserUnitBlueprint, after the collision
+                    // check, so a collision leaves nothing registered.
+                    DM.ContentDatabase.Instance().AddUserUnitBlueprint(u1);
                     unitBlueprints.Add(id.GUID, u1);
                     DM.ContentDatabase.Instance().LandfallContentDatabase.ForceSetField("m_unitBlueprints", unitBlueprints);
 
@@ -492,12 +491,18 @@ namespace RunicSpellsUtilities
                 }
                 catch (Exception e)
                 {
+                    // Left unloaded, so the next call reads the file again and no save overwrites
+                    // it with a partial registry meanwhile.
+                    unitIDsLoaded = false;
                     Loader.LogError("[UnitID] Failed to load persistent unit IDs: " + e);
                 }
             }
 
             private static void SaveUnitIDs()
             {
+                if (!unitIDsLoaded)
+                    return;
+
                 try
                 {
                     string configPath = Paths.ConfigPath;
