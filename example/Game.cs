@@ -107,7 +107,7 @@ public static class Game
         var holder = root.AddComponent<RigidbodyHolder>();
         holder.AllRigs = rigs;
         holder.AllDrags = rigs.Select(r => new Vector2(r.drag, r.angularDrag)).ToArray();
-        holder.defaultDrags = rigs.Select(r => new Vector2(r.drag, r.angularDrag)).ToArray();
+        holder.defaultDrags = (Vector2[])holder.AllDrags.Clone();
         data.allRigs = holder;
         data.mainRig = rigs[0];
         root.AddComponent<DragHandler>();

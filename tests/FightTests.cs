@@ -7,15 +7,13 @@ using Xunit;
 
 public class FightTests
 {
-    static GameObject Clone(string name) => Resources.FindObjectsOfTypeAll<GameObject>().First(g => g.name == name + "(Clone)");
-
     [Fact]
     public void BarrierLaserWidensAndHitsOnceAtItsPeak()
     {
         var fight = Stage.Fight("Move_BarrierLaserSpawn");
         var hits = Stage.Hits(fight.Enemy);
         fight.Run(1.1f);
-        var beam = Clone("P_BarrierLaser");
+        var beam = Stage.Clones("P_BarrierLaser").First();
         var lines = beam.GetComponentsInChildren<LineRenderer>(true);
         var box = beam.GetComponentInChildren<BoxCollider>(true).gameObject;
         Assert.True(lines[0].widthMultiplier > lines[1].widthMultiplier && lines[1].widthMultiplier > 0f);

@@ -7,8 +7,6 @@ using Xunit;
 
 public class SpellPartsTests
 {
-    static GameObject[] Clones(string name) => Resources.FindObjectsOfTypeAll<GameObject>().Where(g => g.name == name + "(Clone)").ToArray();
-
     [Fact]
     public void BarrierRecoveryHealsFortyPercentOnceTheCasterIsHurt()
     {
@@ -46,7 +44,7 @@ public class SpellPartsTests
             Assert.Equal(0f, delta.y);
             Assert.All(rigs.Select((r, i) => r.position - before[i]), d => Assert.Equal(delta, d));
             Assert.All(rigs, r => Assert.Equal(Vector3.zero, r.velocity));
-            Assert.Equal(new[] { before[0], before[0] + delta }, Clones("LightTeleportIndicationObject").Select(g => g.transform.position));
+            Assert.Equal(new[] { before[0], before[0] + delta }, Stage.Clones("LightTeleportIndicationObject").Select(g => g.transform.position));
         }
     }
 
@@ -55,7 +53,7 @@ public class SpellPartsTests
     {
         var fight = Stage.Fight("Move_LightCross");
         fight.Run(1f / 60f);
-        var cross = Assert.Single(Clones("P_LightCross"));
+        var cross = Assert.Single(Stage.Clones("P_LightCross"));
         Assert.Equal(fight.Enemy.data.mainRig.position + new Vector3(0f, 10f, 0f), cross.transform.position);
         Assert.Same(fight.Caster.gameObject, cross.GetComponent<TeamHolder>().spawner);
     }
@@ -70,7 +68,7 @@ public class SpellPartsTests
         fight.Caster.data.targetData = fight.Enemy.data;
         fight.Caster.data.healthHandler.Die();
         fire.Invoke();
-        Assert.Empty(Clones("P_LightCross"));
+        Assert.Empty(Stage.Clones("P_LightCross"));
     }
 
     [Fact]
@@ -78,7 +76,7 @@ public class SpellPartsTests
     {
         var fight = Stage.Fight("RandomPosAttack", "Move_AdaptiveProjLaunch");
         fight.Run(1f / 60f);
-        Assert.Equal(2, Clones("P_InstaBeamblastLaserSingular").Length);
+        Assert.Equal(2, Stage.Clones("P_InstaBeamblastLaserSingular").Length);
     }
 
     [Fact]
@@ -99,7 +97,7 @@ public class SpellPartsTests
         var fight = Stage.Fight("RandomPosAttack", "Move_AdaptiveProjSummon");
         fight.Enemy.data.health = 1e6f; // outlives the beam, so only the barrage decides
         fight.Run(0.7f);
-        var previews = Clones("P_InstaBeamblastLaserSingular").Where(g => !g.GetComponent<SpellTarget>()).ToArray();
+        var previews = Stage.Clones("P_InstaBeamblastLaserSingular").Where(g => !g.GetComponent<SpellTarget>()).ToArray();
         Assert.Equal(40, previews.Length);
         Assert.All(previews, p =>
         {
@@ -111,7 +109,7 @@ public class SpellPartsTests
         });
         fight.Run(0.3f);
         Assert.All(previews, p => Assert.False(p));
-        var real = Clones("P_InstaBeamblastLaserSingular").Select(g => g.GetComponent<SpellTarget>()).Where(t => t.rig).ToArray();
+        var real = Stage.Clones("P_InstaBeamblastLaserSingular").Select(g => g.GetComponent<SpellTarget>()).Where(t => t.rig).ToArray();
         Assert.Equal(41, real.Length);
         Assert.All(real, t => Assert.Same(fight.Enemy.data.mainRig, t.rig));
     }
@@ -124,7 +122,7 @@ public class SpellPartsTests
         fight.Run(0.7f);
         fight.Enemy.data.healthHandler.Die(null);
         fight.Run(0.3f);
-        Assert.Single(Clones("P_InstaBeamblastLaserSingular"), g => g.GetComponent<SpellTarget>().rig);
+        Assert.Single(Stage.Clones("P_InstaBeamblastLaserSingular"), g => g.GetComponent<SpellTarget>().rig);
     }
 
     [Fact]
@@ -135,7 +133,7 @@ public class SpellPartsTests
         fight.Run(0.1f);
         fight.Caster.GetComponentInChildren<SynchronizedProjectileBarrageBehaviour>().Go();
         fight.Run(1f);
-        Assert.Equal(41, Clones("P_InstaBeamblastLaserSingular").Length);
+        Assert.Equal(41, Stage.Clones("P_InstaBeamblastLaserSingular").Length);
     }
 
     [Fact]
@@ -146,7 +144,7 @@ public class SpellPartsTests
         fight.Run(0.6f);
         Assert.Equal((1000f, fight.Caster), (Assert.Single(hits).damage, hits[0].by));
         Assert.All(fight.Enemy.data.allRigs.AllRigs, rb => Assert.True(rb.velocity.z > 1f));
-        Assert.Equal(new Vector3(0f, 1f, 10f), Assert.Single(Clones("DisasterPunchIndicationObject")).transform.position);
+        Assert.Equal(new Vector3(0f, 1f, 10f), Assert.Single(Stage.Clones("DisasterPunchIndicationObject")).transform.position);
     }
 
     [Fact]
@@ -159,7 +157,7 @@ public class SpellPartsTests
         fight.Run(2f);
         Assert.Equal(fight.Enemy.data.maxHealth, fight.Enemy.data.health);
         Assert.All(fight.Enemy.data.allRigs.AllRigs, rb => Assert.Equal(Vector3.zero, rb.velocity));
-        Assert.Empty(Clones("DisasterPunchIndicationObject"));
+        Assert.Empty(Stage.Clones("DisasterPunchIndicationObject"));
     }
 
     [Fact]
@@ -167,8 +165,8 @@ public class SpellPartsTests
     {
         var fight = Stage.Fight("Move_BloodSpikes");
         fight.Run(1f / 60f);
-        var spike = Assert.Single(Clones("P_BloodSpike"));
-        var summoned = Assert.Single(Clones("BloodSpikeObject"));
+        var spike = Assert.Single(Stage.Clones("P_BloodSpike"));
+        var summoned = Assert.Single(Stage.Clones("BloodSpikeObject"));
         Assert.Equal(spike.transform.position + Vector3.up, summoned.transform.position);
         Assert.Same(fight.Caster.gameObject, summoned.GetComponent<TeamHolder>().spawner);
     }

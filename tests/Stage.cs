@@ -28,6 +28,9 @@ public static class Stage
         return hits;
     }
 
+    /// <summary>The live copies of the named prefab.</summary>
+    public static GameObject[] Clones(string name) => Resources.FindObjectsOfTypeAll<GameObject>().Where(g => g.name == name + "(Clone)").ToArray();
+
     /// <summary>A fresh host, the plug-in loaded, and a fight staged by the example with these names.</summary>
     public static Fight Fight(params string[] names)
     {

@@ -546,8 +546,13 @@ namespace RunicSpellsUtilities
             /// </summary>
             private static string UnescapeUnitName(string value)
             {
-                return System.Text.RegularExpressions.Regex.Replace(value, @"\\(.)", m =>
-                    m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value == "r" ? "\r" : m.Groups[1].Value == "t" ? "\t" : m.Groups[1].Value);
+                return System.Text.RegularExpressions.Regex.Replace(value, @"\\(.)", m => m.Groups[1].Value switch
+                {
+                    "n" => "\n",
+                    "r" => "\r",
+                    "t" => "\t",
+                    var escaped => escaped
+                });
             }
 
             public static bool TryGetPersistentUnitID(string unitName, out int id)

@@ -79,7 +79,7 @@ namespace UnityEngine
             if (original is GameObject go) return GameObject.CloneTree(go, parent, place, out _);
             if (original is Component c)
             {
-                var copy = GameObject.CloneTree(c.gameObject, parent, place, out var map);
+                GameObject.CloneTree(c.gameObject, parent, place, out var map);
                 return map[c];
             }
             throw new NotSupportedException("Instantiate of " + original.GetType());
