@@ -8,7 +8,7 @@ using System.IO;
 using System;
 using System.Collections.Generic;
 
-namespace RunicSpells
+namespace RunicSpells.Legacy
 {
     [BepInPlugin("SamRivers.RunicSpells", "RunicSpells", "1.0.5")]
     [BepInDependency("org.bepinex.plugins.SLMAcore", BepInDependency.DependencyFlags.HardDependency)]

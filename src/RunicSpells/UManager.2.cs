@@ -1,4 +1,4 @@
-namespace RunicSpells
+namespace RunicSpells.Legacy
 {
     /// <summary>
     /// Registers the add-on's assets in a shared object pool and patches references between them.
