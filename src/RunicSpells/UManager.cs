@@ -278,7 +278,7 @@ namespace RunicSpells
         /// </summary>
         public class InitManager
         {
-            #region Exposion
+            #region Explosions
 
             /// <summary>
             /// Explosions and effects are added without a modularId and without SetTag, unlike

@@ -45,10 +45,10 @@ namespace RunicSpellsScripts
 
         public void PlaySound()
         {
-            var asd = GetComponent<PlaySoundEffect>();
-            if (asd != null)
+            var soundEffect = GetComponent<PlaySoundEffect>();
+            if (soundEffect != null)
             {
-                asd.Go();
+                soundEffect.Go();
             }
         }
 

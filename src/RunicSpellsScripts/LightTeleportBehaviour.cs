@@ -12,16 +12,14 @@ namespace RunicSpellsScripts
 
         private void Start()
         {
-            Transform transformParent = transform.root;
-            
-            unit = transformParent.GetComponentInChildren<Unit>();
+            unit = transform.root.GetComponentInChildren<Unit>();
 
-            var childrenUnits = GetComponentsInChildren<ConditionalEvent>(true);
-            foreach(var childrenUnit in childrenUnits)
+            var conditionalEvents = GetComponentsInChildren<ConditionalEvent>(true);
+            foreach(var conditionalEvent in conditionalEvents)
             {
-                if(childrenUnit.events != null)
+                if(conditionalEvent.events != null)
                 {
-                    foreach(var instance in childrenUnit.events)
+                    foreach(var instance in conditionalEvent.events)
                     {
                         if(instance == null) continue;
 

@@ -257,7 +257,7 @@ namespace RunicSpellsScripts
             var otherRoot = other.transform.root;
             var otherUnit = otherRoot.GetComponentInChildren<Unit>();
             var rb = other.GetComponentInParent<Rigidbody>();
-            var wpTrigger = otherRoot.GetComponentInChildren<WeaponHandler>();
+            var weaponHandler = otherRoot.GetComponentInChildren<WeaponHandler>();
 
             // unit is dereferenced without a check, so an owner must exist. Unlike the damage
             // zone, the owner itself is not excluded except by team.
@@ -271,7 +271,7 @@ namespace RunicSpellsScripts
                 rb.angularVelocity *= 0.5f;
             }
 
-            if (wpTrigger) wpTrigger.StopAttacksFor(0.5f);
+            if (weaponHandler) weaponHandler.StopAttacksFor(0.5f);
 
             if (!string.IsNullOrEmpty(hitSoundName) && soundedUnits.Add(otherUnit))
             {
