@@ -53,8 +53,7 @@ namespace RunicSpells
             Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(assetBundleName);
             if (stream != null && stream.CanRead)
             {
-                AssetBundle returnBundle = AssetBundle.LoadFromStream(stream);
-                return returnBundle;
+                return AssetBundle.LoadFromStream(stream);
             }
             else return null;
         }

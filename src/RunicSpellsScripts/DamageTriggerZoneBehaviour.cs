@@ -80,10 +80,8 @@ namespace RunicSpellsScripts
                                                SoundEffectVariations.MaterialType.Default, null, 0.5f);
                 }
 
-                float finalDamage = damage;
-
                 otherUnit.data.healthHandler.TakeDamage(
-                    finalDamage,
+                    damage,
                     other.transform.position,
                     unit,
                     DamageType.Default

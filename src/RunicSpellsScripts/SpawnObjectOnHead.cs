@@ -39,11 +39,10 @@ namespace RunicSpellsScripts
             GameObject @object = Instantiate(objectToSpawn, targetHead, Quaternion.identity);
             
             // 팀 할당하기 (주인 담기)
-            int unitTeam = unit.Team;
             TeamHolder tHolder = new()
             {
                 spawner = unit.gameObject,
-                team = unitTeam
+                team = unit.Team
             };
             // Team ownership uses the spawning unit, so the dropped object counts as this unit's.
             TeamHolder.AddTeamHolder(@object, unit, tHolder);

@@ -77,7 +77,7 @@ namespace RunicSpellsUtilities
                 // The cast throws if the asset is missing or is not a texture; point filtering
                 // keeps pixel art sharp when scaled.
                 Texture2D tex = (Texture2D)UTISeal.bundle.LoadAsset(name);
-                tex.filterMode = UnityEngine.FilterMode.Point;
+                tex.filterMode = FilterMode.Point;
                 // Pivot 0.5, 0.5 centres the sprite on the texture.
                 return Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
             }
@@ -630,9 +630,9 @@ namespace RunicSpellsUtilities
                     {
                         CharacterItem characterItemScript = item.GetComponentInChildren<CharacterItem>();
 
-                        // The bool cast uses Unity's null check, so destroyed components also
+                        // The check uses Unity's null test, so destroyed components also
                         // count as missing; any existing tags are replaced, not extended.
-                        if ((bool)characterItemScript)
+                        if (characterItemScript)
                             characterItemScript.tags = new List<CharacterItem.Tag>()
                             {
                                 new CharacterItem.Tag()

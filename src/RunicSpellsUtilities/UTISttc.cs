@@ -14,7 +14,7 @@ namespace RunicSpellsUtilities
             FieldInfo field = typeof(T).GetField(name, (BindingFlags)(-1));
 
             if (field != null)
-                return (object)field.GetValue((object)self);
+                return field.GetValue(self);
             else
                 return null;
         }
@@ -26,7 +26,7 @@ namespace RunicSpellsUtilities
             FieldInfo field = typeof(T).GetField(name, (BindingFlags)(-1));
 
             if (field != null)
-                field.SetValue((object)self, value);
+                field.SetValue(self, value);
 
             return self;
         }
